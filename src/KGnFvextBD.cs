@@ -1,11 +1,10 @@
 using System;
 using System.ServiceModel;
 using System.Runtime.InteropServices;
+using KactusDiscovery;
 
 namespace KGnFvextBD
 {
-    using KactusDiscovery;
-
     [ComVisible(true)]
     [Guid("90D2B49D-9EA0-43A2-AC8B-70FCE5B66BA4")]
 public interface IKGnFvext

@@ -1,0 +1,18 @@
+using System.ServiceModel;
+
+namespace KactusDiscovery
+{
+
+public class ServiceWrapper<T>
+{
+    public T Channel { get; private set; }
+
+    public ServiceWrapper(string valueA, string valueB)
+    {
+        ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
+            new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/KGnFvextWCF"));
+        Channel = factory.CreateChannel();
+    }
+}
+
+} // namespace KactusDiscovery
