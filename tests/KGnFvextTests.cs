@@ -29,6 +29,7 @@ public class KGnFvextTests
         object datos;
         string error;
         Assert.Equal(0, kg.ProgramLogin(new object[] { "ana", "clave" }, out datos, out error));
+        Assert.Equal(new object[] { "ana" }, (object[])datos);
         return kg;
     }
 
@@ -49,12 +50,9 @@ public class KGnFvextTests
     [Fact]
     public void ProgramLogin_acepta_y_rechaza()
     {
-        KGnFvext kg = new KGnFvext();
-        kg.Set_Appserver("localhost", gPuerto.ToString());
+        KGnFvext kg = Cliente();
         object datos;
         string error;
-        Assert.Equal(0, kg.ProgramLogin(new object[] { "ana", "clave" }, out datos, out error));
-        Assert.Equal(new object[] { "ana" }, (object[])datos);
         Assert.Equal(1, kg.ProgramLogin(new object[] { "", "clave" }, out datos, out error));
         Assert.Equal("Usuario no valido", error);
     }
