@@ -61,11 +61,6 @@ public class AppServerService : IAppServerService
         return filas;
     }
 
-    static string Texto(List<object[]> pFilas)
-    {
-        return string.Join("\n", pFilas.ConvertAll(f => string.Join("\t", f)));
-    }
-
     public int ProgramLogin(object[] pDataIN, out object[] pDataOUT, out string pStError)
     {
         pDataOUT = new object[0];
@@ -129,20 +124,12 @@ public class AppServerService : IAppServerService
         List<object[]> filas = Filas(CommandText == "" ? "select * from " + ProviderName : CommandText, sinParams ? new object[0] : Params);
         if (Count > 0 && filas.Count > Count) filas.RemoveRange(Count, filas.Count - Count);
         RecsOut = filas.Count;
-        return Texto(filas);
+        return string.Join("\n", filas.ConvertAll(f => string.Join("\t", f)));
     }
 
     public object AS_GetParams(string ProviderName, ref object OwnerData)
     {
-        lock (gConexion)
-        {
-            using (SqliteDataReader rd = new SqliteCommand("select * from " + ProviderName, gConexion).ExecuteReader())
-            {
-                string[] nombres = new string[rd.FieldCount];
-                for (int i = 0; i < nombres.Length; i++) nombres[i] = rd.GetName(i);
-                return string.Join(",", nombres);
-            }
-        }
+        return string.Join(",", Filas("select name from pragma_table_info(@p1)", ProviderName).ConvertAll(f => f[0]));
     }
 
     public object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData)
