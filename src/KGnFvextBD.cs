@@ -121,6 +121,7 @@ public void Set_Appserver(string valueA, string valueB)
 {
       g_valueA = valueA;
       g_valueB = valueB;
+      if (com != null) ((IClientChannel)com).Abort();
       com = new ServiceWrapper<ServiceReference.IAppServerService>(valueA, valueB).Channel;
 }
 public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
@@ -141,13 +142,10 @@ public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, 
         if (RetVal==null) { return DBNull.Value;}
         return RetVal;
     }
-    catch(System.TimeoutException)
+    catch(System.TimeoutException ex)
     {
         InicializaServer();
-        object RetVal;
-        RetVal=com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-        if (RetVal==null) { return DBNull.Value;}
-        return RetVal;
+        throw new COMException(ex.GetType().FullName + Message);
     }
     catch (Exception ex) { throw new COMException(ex.GetType().FullName + ex.Message); }
 }
@@ -295,8 +293,8 @@ public int ProgramLogin(Object p_data_in, out Object p_data_out, out string p_tx
         return p_intSalida;
     }
     catch(System.ServiceModel.FaultException ex){throw new COMException(ex.Message);}
-    catch(System.ServiceModel.CommunicationException ex){p_data_out=(object)0;p_txtError=ex.Message;return 0 ;}
-    catch(System.TimeoutException ex){p_data_out=(object)0;p_txtError=ex.Message;return 0 ;}
+    catch(System.ServiceModel.CommunicationException ex){p_data_out=(object)0;p_txtError=ex.Message;return 1 ;}
+    catch(System.TimeoutException ex){p_data_out=(object)0;p_txtError=ex.Message;return 1 ;}
     catch (Exception ex) { throw new COMException(ex.Message); }
 }
 
@@ -414,14 +412,10 @@ public Int32 EjecutarSQL(Object pDataIN, out Object pDataOUT, out string pStErro
         pDataOUT = dOut;
         return intSalida;
     }
-    catch (System.TimeoutException)
+    catch (System.TimeoutException ex)
     {
         InicializaServer();
-        object[] dI = (object[])pDataIN;
-        object[] dOut;
-        int intSalida = com.EjecutarSQL(dI, out dOut, out pStError);
-        pDataOUT = dOut;
-        return intSalida;
+        throw new COMException(ex.GetType().FullName + "  " + Message);
     }
     catch (Exception ex) { throw new COMException(ex.GetType().FullName + "  " + ex.Message); }
 }

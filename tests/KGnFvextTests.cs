@@ -55,6 +55,8 @@ public class KGnFvextTests
         string error;
         Assert.Equal(1, kg.ProgramLogin(new object[] { "", "clave" }, out datos, out error));
         Assert.Equal("Usuario no valido", error);
+        Reiniciar();
+        Assert.Equal(1, kg.ProgramLogin(new object[] { "ana", "clave" }, out datos, out error));
     }
 
     [Fact]
@@ -163,9 +165,14 @@ public class KGnFvextTests
     [Fact]
     public void Sesion_perdida_reconecta_con_el_ultimo_login()
     {
+        // Under Mono a lost session shows as a timeout: the session is opened again, but an update or SQL statement is not sent again.
         KGnFvext kg = Cliente();
         Reiniciar();
+        Assert.Contains("inactividad", Assert.Throws<COMException>(() => Sql(kg, "select 7")).Message);
         Assert.Equal(7L, ((object[])Sql(kg, "select 7")[0])[0]);
+        Reiniciar();
+        int errores;
+        Assert.Contains("inactividad", Assert.Throws<COMException>(() => kg.AS_ApplyUpdates("salidas", "P13\tana\tE01", 0, out errores, ref gDueno)).Message);
         Reiniciar();
         int n;
         object parametros = DBNull.Value;
