@@ -103,8 +103,8 @@ ServiceReference.IAppServerService com;
 Object g_data_in;
 Object g_data_out;
 string g_Txterror;
-string g_valueA;
-string g_valueB;
+string g_servidor;
+string g_puerto;
 string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente" ;
 
 public KGnFvext()
@@ -113,14 +113,14 @@ public KGnFvext()
 
 private void InicializaServer()
 {
-    Set_Appserver(g_valueA, g_valueB);
+    Set_Appserver(g_servidor, g_puerto);
     if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1) throw new COMException(g_Txterror);
 }
 
 public void Set_Appserver(string valueA, string valueB)
 {
-      g_valueA = valueA;
-      g_valueB = valueB;
+      g_servidor = valueA;
+      g_puerto = valueB;
       if (com != null) ((IClientChannel)com).Abort();
       com = new ServiceWrapper<ServiceReference.IAppServerService>(valueA, valueB).Channel;
 }

@@ -7,10 +7,10 @@ public class ServiceWrapper<T>
 {
     public T Channel { get; private set; }
 
-    public ServiceWrapper(string valueA, string valueB)
+    public ServiceWrapper(string pServidor, string pPuerto)
     {
         ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-            new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/KGnFvextWCF"));
+            new EndpointAddress("net.tcp://" + pServidor + ":" + pPuerto + "/KGnFvextWCF"));
         Channel = factory.CreateChannel();
     }
 }
