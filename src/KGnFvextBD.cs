@@ -10,7 +10,7 @@ namespace KGnFvextBD
 public interface IKGnFvext
 {
     void Set_Appserver(string valueA, string valueB);
-    int ProgramLogin(object p_data_in, out Object p_data_out, out System.String p_txtError);
+    int ProgramLogin(object p_data_in, out Object p_data_out, out string p_txtError);
     int Generic(Object pDataIN, out Object pDataOUT);
     DateTime BuscarFechaServidor();
     void ActualizarSalidas(string pStCodProg);
@@ -288,13 +288,13 @@ public int ProgramLogin(Object p_data_in, out Object p_data_out, out string p_tx
         g_data_in = p_data_in;
         object[] dI = (object[])p_data_in;
         object[] dOut;
-        int p_intSalida=com.ProgramLogin(dI,out dOut,out p_txtError);
+        int intSalida=com.ProgramLogin(dI,out dOut,out p_txtError);
         p_data_out = dOut;
-        return p_intSalida;
+        return intSalida;
     }
     catch(System.ServiceModel.FaultException ex){throw new COMException(ex.Message);}
-    catch(System.ServiceModel.CommunicationException ex){p_data_out=(object)0;p_txtError=ex.Message;return 1 ;}
-    catch(System.TimeoutException ex){p_data_out=(object)0;p_txtError=ex.Message;return 1 ;}
+    catch(System.ServiceModel.CommunicationException ex){p_data_out=0;p_txtError=ex.Message;return 1 ;}
+    catch(System.TimeoutException ex){p_data_out=0;p_txtError=ex.Message;return 1 ;}
     catch (Exception ex) { throw new COMException(ex.Message); }
 }
 
@@ -368,8 +368,7 @@ public int GenerarRMT(Object pDataIN)
     try
     {
         object[] dI = (object[])pDataIN;
-        int intSalida=com.GenerarRMT(dI);
-        return intSalida;
+        return com.GenerarRMT(dI);
     }
     catch (FaultException ex) { throw new COMException(ex.Message); }
     catch(System.ServiceModel.CommunicationException ex) { throw new COMException(ex.GetType().FullName + "  " + Message);}
